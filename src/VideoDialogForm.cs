@@ -1,0 +1,195 @@
+using JalnoTra.Until;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace JalnoTra
+{
+    public partial class VideoDialogForm : Form
+    {
+        private System.ComponentModel.IContainer components;
+        private Label info_label;
+        private Panel remotevideo_panel;
+        private Panel localvideo_panel;
+        private Panel panel1;
+        private PictureBox pictureBox2;
+        private Label label1;
+        private Label label2;
+        private PictureBox pictureBox3;
+        private Panel panel2;
+        private Panel panel3;
+        private Label label4;
+        private Panel panel4;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(VideoDialogForm));
+            this.info_label = new Label();
+            this.remotevideo_panel = new Panel();
+            this.panel4 = new Panel();
+            this.panel3 = new Panel();
+            this.label4 = new Label();
+            this.pictureBox3 = new PictureBox();
+            this.pictureBox2 = new PictureBox();
+            this.label2 = new Label();
+            this.label1 = new Label();
+            this.localvideo_panel = new Panel();
+            this.panel1 = new Panel();
+            this.panel2 = new Panel();
+            this.remotevideo_panel.SuspendLayout();
+            this.panel3.SuspendLayout();
+            ((ISupportInitialize)(this.pictureBox3)).BeginInit();
+            ((ISupportInitialize)(this.pictureBox2)).BeginInit();
+            this.panel1.SuspendLayout();
+            this.panel2.SuspendLayout();
+            base.SuspendLayout();
+            this.info_label.BackColor = Color.Transparent;
+            this.info_label.FlatStyle = FlatStyle.Flat;
+            this.info_label.Font = new Font("Microsoft YaHei UI", 9f, FontStyle.Regular, GraphicsUnit.Point, 0x86);
+            this.info_label.ForeColor = Color.White;
+            this.info_label.Location = new Point(5, 6);
+            this.info_label.Name = "info_label";
+            this.info_label.Size = new Size(0x117, 0x17);
+            this.info_label.TabIndex = 1;
+            this.info_label.Text = "呼叫";
+            this.info_label.TextAlign = ContentAlignment.MiddleLeft;
+            this.remotevideo_panel.BackColor = Color.FromArgb(0x53, 0x53, 0x53);
+            this.remotevideo_panel.Controls.Add(this.panel4);
+            this.remotevideo_panel.Controls.Add(this.panel3);
+            this.remotevideo_panel.Controls.Add(this.label1);
+            this.remotevideo_panel.Controls.Add(this.localvideo_panel);
+            this.remotevideo_panel.ForeColor = Color.FromArgb(200, 200, 200);
+            this.remotevideo_panel.Location = new Point(0, 0);
+            this.remotevideo_panel.Margin = new Padding(0);
+            this.remotevideo_panel.Name = "remotevideo_panel";
+            this.remotevideo_panel.Size = new Size(0x1c3, 0x257);
+            this.remotevideo_panel.TabIndex = 3;
+            this.remotevideo_panel.Click += new EventHandler(this.remotevideo_panel_Click);
+            this.remotevideo_panel.MouseDown += new MouseEventHandler(this.remotevideo_panel_MouseDown);
+            this.remotevideo_panel.MouseMove += new MouseEventHandler(this.remotevideo_panel_MouseMove);
+            this.remotevideo_panel.MouseUp += new MouseEventHandler(this.remotevideo_panel_MouseUp);
+            this.panel4.BackColor = Color.Gainsboro;
+            this.panel4.Location = new Point(0, 0x210);
+            this.panel4.Name = "panel4";
+            this.panel4.Size = new Size(0x1c7, 1);
+            this.panel4.TabIndex = 11;
+            this.panel3.Controls.Add(this.label4);
+            this.panel3.Controls.Add(this.pictureBox3);
+            this.panel3.Controls.Add(this.pictureBox2);
+            this.panel3.Controls.Add(this.label2);
+            this.panel3.Controls.Add(this.info_label);
+            this.panel3.Location = new Point(0, 0x210);
+            this.panel3.Margin = new Padding(0);
+            this.panel3.Name = "panel3";
+            this.panel3.Size = new Size(0x1c3, 0x47);
+            this.panel3.TabIndex = 10;
+            this.label4.AutoSize = true;
+            this.label4.BackColor = Color.Transparent;
+            this.label4.FlatStyle = FlatStyle.Flat;
+            this.label4.ForeColor = Color.White;
+            this.label4.Location = new Point(0x3d, 0x2a);
+            this.label4.Name = "label4";
+            this.label4.Size = new Size(0, 12);
+            this.label4.TabIndex = 11;
+            this.pictureBox3.BackColor = Color.Transparent;
+            this.pictureBox3.BackgroundImage = Properties.Resources.refuse;
+            this.pictureBox3.Location = new Point(320, 15);
+            this.pictureBox3.Margin = new Padding(0);
+            this.pictureBox3.Name = "pictureBox3";
+            this.pictureBox3.Size = new Size(120, 0x30);
+            this.pictureBox3.TabIndex = 9;
+            this.pictureBox3.TabStop = false;
+            this.pictureBox3.Click += new EventHandler(this.pictureBox3_Click);
+            this.pictureBox3.MouseLeave += new EventHandler(this.pictureBox3_MouseLeave);
+            this.pictureBox3.MouseMove += new MouseEventHandler(this.pictureBox3_MouseMove);
+            this.pictureBox2.BackColor = Color.Transparent;
+            this.pictureBox2.BackgroundImage = Properties.Resources.dial;
+            this.pictureBox2.Location = new Point(0xb0, 13);
+            this.pictureBox2.Margin = new Padding(70, 3, 70, 3);
+            this.pictureBox2.Name = "pictureBox2";
+            this.pictureBox2.Size = new Size(120, 0x30);
+            this.pictureBox2.TabIndex = 6;
+            this.pictureBox2.TabStop = false;
+            this.pictureBox2.Click += new EventHandler(this.pictureBox2_Click);
+            this.pictureBox2.MouseLeave += new EventHandler(this.pictureBox2_MouseLeave);
+            this.pictureBox2.MouseMove += new MouseEventHandler(this.pictureBox2_MouseMove);
+            this.label2.AutoSize = true;
+            this.label2.BackColor = Color.Transparent;
+            this.label2.FlatStyle = FlatStyle.Flat;
+            this.label2.Font = new Font("Microsoft YaHei UI", 9f, FontStyle.Regular, GraphicsUnit.Point, 0x86);
+            this.label2.ForeColor = Color.White;
+            this.label2.Location = new Point(3, 0x2a);
+            this.label2.Name = "label2";
+            this.label2.Size = new Size(0x43, 15);
+            this.label2.TabIndex = 8;
+            this.label2.Text = "通话时长：";
+            this.label1.AutoSize = true;
+            this.label1.BackColor = Color.Transparent;
+            this.label1.ForeColor = Color.White;
+            this.label1.Location = new Point(0x4b, 0x2e);
+            this.label1.Name = "label1";
+            this.label1.Size = new Size(0, 12);
+            this.label1.TabIndex = 7;
+            this.localvideo_panel.BackColor = Color.FromArgb(0x62, 0x62, 0x62);
+            this.localvideo_panel.Location = new Point(320, 0);
+            this.localvideo_panel.Margin = new Padding(0);
+            this.localvideo_panel.Name = "localvideo_panel";
+            this.localvideo_panel.Size = new Size(0x85, 0xb3);
+            this.localvideo_panel.TabIndex = 4;
+            this.panel1.BackColor = Color.FromArgb(0x53, 0x53, 0x53);
+            this.panel1.Controls.Add(this.remotevideo_panel);
+            this.panel1.ForeColor = Color.FromArgb(200, 200, 200);
+            this.panel1.Location = new Point(0, 0);
+            this.panel1.Margin = new Padding(0);
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new Size(0x1cc, 0x257);
+            this.panel1.TabIndex = 6;
+            this.panel1.MouseDown += new MouseEventHandler(this.panel1_MouseDown);
+            this.panel1.MouseMove += new MouseEventHandler(this.panel1_MouseMove);
+            this.panel1.MouseUp += new MouseEventHandler(this.panel1_MouseUp);
+            this.panel2.Controls.Add(this.panel1);
+            this.panel2.Location = new Point(-2, 0);
+            this.panel2.Margin = new Padding(0);
+            this.panel2.Name = "panel2";
+            this.panel2.Size = new Size(0x1cd, 0x257);
+            this.panel2.TabIndex = 7;
+            base.AutoScaleDimensions = new SizeF(6f, 12f);
+            base.AutoScaleMode = AutoScaleMode.Font;
+            base.ClientSize = new Size(450, 599);
+            base.Controls.Add(this.panel2);
+            this.FormBorderStyle = FormBorderStyle.None;
+            this.Icon = (Icon)resources.GetObject("$this.Icon");
+            this.MaximizeBox = false;
+            this.MaximumSize = new Size(0x3c5, 0x29a);
+            this.MinimizeBox = false;
+            this.MinimumSize = new Size(450, 599);
+            base.Name = "VideoDialogForm";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "视频通话";
+            this.TopMost = true;
+            base.FormClosing += new FormClosingEventHandler(this.VideoCallDialogForm_FormClosing);
+            base.Load += new EventHandler(this.VideoCallDialogForm_Load);
+            this.remotevideo_panel.ResumeLayout(false);
+            this.remotevideo_panel.PerformLayout();
+            this.panel3.ResumeLayout(false);
+            this.panel3.PerformLayout();
+            ((ISupportInitialize)(this.pictureBox3)).EndInit();
+            ((ISupportInitialize)(this.pictureBox2)).EndInit();
+            this.panel1.ResumeLayout(false);
+            this.panel2.ResumeLayout(false);
+            base.ResumeLayout(false);
+        }
+    }
+}
