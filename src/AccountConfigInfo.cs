@@ -7,7 +7,7 @@ namespace JalnoTra
     {
         public int logLevel;
 
-        private String configFileName = System.Windows.Forms.Application.StartupPath + "\\config\\config.ini";
+        private String configFileName = System.Windows.Forms.Application.StartupPath + "/config/config.ini";
 
         public String appToken = "";
         public String appKey = "";

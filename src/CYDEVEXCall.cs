@@ -133,17 +133,17 @@ namespace JalnoTra
                 }
 
                 string curDir = Environment.CurrentDirectory;
-                string configFilePath = curDir + "\\config\\sdk_server_config.xml";
-                string newDir = curDir + "\\" + configInfo.username;
+                string configFilePath = curDir + "/config/sdk_server_config.xml";
+                string newDir = curDir + "/" + configInfo.username;
                 System.IO.Directory.CreateDirectory(newDir);
-                string newFilePath = newDir + "\\sdk_server_config.xml";
+                string newFilePath = newDir + "/sdk_server_config.xml";
                 if (!System.IO.File.Exists(newFilePath))
                 {
                     System.IO.File.Copy(configFilePath, newFilePath);
                 }
                 NativeInterfaceMethods.SetServerEnvType(1, DefaultStringToUtf8Byte(newFilePath));
 
-                string fn = newDir + "\\sdklog.log";
+                string fn = newDir + "/sdklog.log";
                 NativeInterfaceMethods.SetTraceFlag(configInfo.logLevel, DefaultStringToUtf8Byte(fn));
                 ECLoginInfo loginInfo = new ECLoginInfo();
                 loginInfo.appKey = configInfo.appKey;

@@ -154,19 +154,6 @@ namespace JalnoTra
     #endregion
     #region 呼叫状态回调
     /**
-     * 呼叫事件定义
-     *
-     */
-    public enum ECVoipEventCode
-    {
-        VECallProceeding=0,//呼叫正在进行中
-        VECallAlerting,     //应答振铃
-        VECallAnswered,     //呼叫被接听
-        VECallReleased,     //通话已结束
-        VECallFailed,       //通话失败
-    };
-
-    /**
     *  呼叫事件通知 
     */
     [StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -201,6 +188,29 @@ namespace JalnoTra
         public string birth;      //生日， UTF8格式字符串，长度19字节，实际格式为YYYY-MM-DD 
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1024)]
         public byte[] sign;       //个性签名，UTF8格式
+    };
+    #endregion
+    #region 摄像头设备
+    /**
+     * 摄像头采集能力
+     */
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct ECCameraCapability
+    {
+        public Int32 width;  //宽
+        public Int32 height; //高
+        public Int32 maxfps; //最大帧率
+    };
+
+    /**
+     * 摄像头信息
+     */
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class ECCameraInfo
+    {
+        public Int32 index;           //摄像头索引
+        public Int32 capabilityCount; //采集能力个数
+        public IntPtr capability;     //采集能力数组，参考ECCameraCapability
     };
     #endregion
     #region 麦克风设备

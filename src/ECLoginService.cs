@@ -5,16 +5,6 @@ namespace JalnoTra
 {
     #region 登录信息
     /// <summary>
-    /// 登录验证方式
-    /// </summary>
-    public enum LoginAuthType
-    {
-        LOGIN_ACCOUNT_AUTH = 0,         //通过账号密码进行验证
-        LOGIN_SMSCODE_AUTH
-        //短信验证码方式认证，SMS验证
-    };
-
-    /// <summary>
     /// 登录信息
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]

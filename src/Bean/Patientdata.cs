@@ -1,0 +1,9 @@
+namespace JalnoTra.Bean
+{
+    /**
+     *挂号单数据类
+     */
+    class Patientdata
+    {
+    }
+}
