@@ -44,6 +44,7 @@ namespace JalnoTra
             voipcf.pfonCallIncoming = new onCallIncoming(onCallIncoming);
             voipcf.pfnonCallEvents = new onCallEvents(onCallEvents);
             voipcf.pfonMakeCallBack = new onMakeCallBack(onCallBack);
+            voipcf.pfonRemoteVideoRatio = new onRemoteVideoRatio(onRemoteVideoRatio);
             NativeVoipMethods.SetVoIPCallBackFuction(ref voipcf);
             
             configInfo.readConfigFile();
@@ -254,7 +255,7 @@ namespace JalnoTra
                 List<ECCameraInfo> list = new List<ECCameraInfo>();
                 for (int i = 0; i < count; i++)
                 {
-                    IntPtr item = (IntPtr)((UInt32)ioRet + size * i);
+                    IntPtr item = (IntPtr)((Int64)ioRet + size * i);
                     ECCameraInfo info = (ECCameraInfo)Marshal.PtrToStructure(item, typeof(ECCameraInfo));
                     list.Add(info);
                 }
@@ -292,7 +293,7 @@ namespace JalnoTra
                     IntPtr tempIp = info.capability;
                     for (int i = 0; i < info.capabilityCount; i++)
                     {
-                        IntPtr ip = (IntPtr)((UInt32)tempIp + size * i);
+                        IntPtr ip = (IntPtr)((Int64)tempIp + size * i);
                         ECCameraCapability cap = (ECCameraCapability)Marshal.PtrToStructure(ip, typeof(ECCameraCapability));
                         UInt32 resolution = (UInt32)(cap.width * cap.height);
                         if (i == 0) 
@@ -437,6 +438,16 @@ namespace JalnoTra
             {
                 ECCallBackInfo info = (ECCallBackInfo)Marshal.PtrToStructure(pInfo, typeof(ECCallBackInfo));
                 voipcallInterface.onCallBack(reason, info);
+            }
+        }
+
+        public void onRemoteVideoRatio(string CallidOrConferenceId, int width, int height, int type, string member)
+        {
+            Console.WriteLine("[CYDEVEXCall onRemoteVideoRatio]");
+            if (voipcallInterface != null)
+            {
+                //type为0是呼叫，其它为会议
+                voipcallInterface.onRemoteVideoRatio(CallidOrConferenceId, width, height, type != 0, member);
             }
         }
 
