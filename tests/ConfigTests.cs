@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -56,6 +57,16 @@ namespace JalnoTra.Tests
             {
                 path.SetValue(null, original);
             }
+        }
+
+        [Fact]
+        public void Utf8NicknameStopsAtFirstZero()
+        {
+            byte[] name = new byte[128];
+            byte[] utf8 = Encoding.UTF8.GetBytes("张三");
+            utf8.CopyTo(name, 0);
+            name[utf8.Length + 1] = (byte)'x';
+            Assert.Equal("张三", CYDEVEXCall.Utf8ByteToDefaultString(name));
         }
     }
 }
