@@ -23,9 +23,7 @@ namespace JalnoTra.Tests
         public void ReadConfigFileTakesKeysSkipsCommentsAndKeepsLogLevelOnBadNumber()
         {
             string file = copyConfig("config.ini") + "/config/config.ini";
-            AccountConfigInfo info = new AccountConfigInfo();
-            typeof(AccountConfigInfo).GetField("configFileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(info, file);
-            info.readConfigFile();
+            AccountConfigInfo info = SdkFixture.readConfig(file);
             Assert.Equal("jalnotra_app", info.appKey);
 
             File.WriteAllText(file, "#appKey=commented\nappKey=key1\n\nappToken=token1\ncontacts=bob,carol\nlogLevel=abc\n");
