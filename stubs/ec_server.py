@@ -14,6 +14,7 @@ import threading
 
 ERR_SERVICE_PARAMETER = 170003
 REASON_NOT_ONLINE = 175404
+NOT_ONLINE_DELAY = 0.3  # seconds
 
 lock = threading.Lock()
 online = {}  # account -> handler
@@ -66,7 +67,9 @@ class Handler(socketserver.StreamRequestHandler):
     def on_call(self, callid, call_type, called):
         callee = online.get(called)
         if callee is None:
-            self.send("RELEASED", callid, REASON_NOT_ONLINE)
+            # like the real server, the answer that the callee is not online comes after a network round,
+            # not before MakeCall has returned to the caller
+            threading.Timer(NOT_ONLINE_DELAY, self.send, ("RELEASED", callid, REASON_NOT_ONLINE)).start()
             return
         calls[callid] = {"caller": self.account, "callee": called, "answered": False}
         self.send("PROCEEDING", callid)
