@@ -1,12 +1,12 @@
 #!/usr/bin/env python3
-"""Stand-in for the vendor's cloud communication server, which the SDK stand-in (stubs/ecsdk_stub.c) talks to.
+"""厂商云通讯服务器的替身，SDK替身（stubs/ecsdk_stub.c）与之通信。
 
-It signs accounts in, knows who is online and passes calls between them, one tab-separated line a message:
+负责账号登录、记录在线账号并在账号之间传递呼叫，每条消息一行，字段以tab分隔：
   client: LOGIN account appKey appToken | CALL callid callType called | ALERTING callid | ACCEPT callid
           VIDEO callid width height | RELEASE callid reason
   server: OK | REFUSED reason | INCOMING callid callType caller | PROCEEDING callid | ALERTING callid
           ANSWERED callid | RATIO callid width height peer | RELEASED callid reason | FAILED callid reason
-Usage: python3 ec_server.py [port]   (listens on 127.0.0.1, port 18085 by default)
+用法: python3 ec_server.py [端口]   （监听127.0.0.1，默认端口18085）
 """
 import socketserver
 import sys
@@ -14,10 +14,10 @@ import threading
 
 ERR_SERVICE_PARAMETER = 170003
 REASON_NOT_ONLINE = 175404
-NOT_ONLINE_DELAY = 0.3  # seconds
+NOT_ONLINE_DELAY = 0.3  # 秒
 
 lock = threading.Lock()
-online = {}  # account -> handler
+online = {}  # 账号 -> 连接
 calls = {}  # callid -> {"caller", "callee", "answered"}
 
 
@@ -47,7 +47,7 @@ class Handler(socketserver.StreamRequestHandler):
                     return
 
     def finish(self):
-        # a dropped connection ends its calls as a release with reason 0
+        # 连接断开时，以原因值0结束它的通话
         with lock:
             for callid, call in list(calls.items()):
                 if self.account in (call["caller"], call["callee"]) and online.get(self.account) is self:
@@ -67,8 +67,7 @@ class Handler(socketserver.StreamRequestHandler):
     def on_call(self, callid, call_type, called):
         callee = online.get(called)
         if callee is None:
-            # like the real server, the answer that the callee is not online comes after a network round,
-            # not before MakeCall has returned to the caller
+            # 与真实服务器一样，对方不在线的答复在一次网络往返之后才到，不会早于主叫的MakeCall返回
             threading.Timer(NOT_ONLINE_DELAY, self.send, ("RELEASED", callid, REASON_NOT_ONLINE)).start()
             return
         calls[callid] = {"caller": self.account, "callee": called, "answered": False}

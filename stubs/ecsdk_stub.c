@@ -1,9 +1,8 @@
 /*
- * Stand-in for the vendor's native VoIP SDK (ECSDK.dll), built as libECSDK.so for Mono.
- * It exports the functions that NativeMethods.cs declares, with the structs laid out as the C# declarations
- * (Pack = 1). Sign-in and calls go over TCP to the server stand-in (stubs/ec_server.py), whose address is read
- * from the sdk_server_config.xml handed to SetServerEnvType. Callbacks are called from the stand-in's own threads.
- * There is no media: the camera is a fixed list of capabilities and SetVideoView only keeps the two handles.
+ * 厂商VoIP SDK（ECSDK.dll）的替身，编译为libECSDK.so供Mono加载。
+ * 导出NativeMethods.cs声明的函数，结构体布局与C#声明一致（Pack = 1）。登录和呼叫经TCP发往服务器替身
+ * （stubs/ec_server.py），其地址从SetServerEnvType传入的sdk_server_config.xml读取。回调在替身自己的线程上调用。
+ * 没有音视频媒体：摄像头是固定的采集能力列表，SetVideoView只记录两个窗口句柄。
  */
 #include <arpa/inet.h>
 #include <netinet/in.h>
@@ -71,7 +70,7 @@ typedef struct {
 } ECVoipCallBackInterface;
 #pragma pack(pop)
 
-/* a call this side knows; records are never freed, so the callid handed out by MakeCall stays valid */
+/* 本端知道的通话；记录不释放，MakeCall返回的callid指针一直有效 */
 typedef struct call {
     char callid[64];
     char caller[64];
@@ -191,7 +190,7 @@ static void incoming(const char *callid, int callType, const char *caller)
     if (!c->ended) send_line("ALERTING\t%s", callid);
 }
 
-/* one line from the server: a command and up to four tab-separated fields */
+/* 服务器发来的一行：命令和最多四个以tab分隔的字段 */
 static void dispatch(char *line)
 {
     char *f[5] = { 0 };
@@ -232,7 +231,7 @@ static void dispatch(char *line)
     }
 }
 
-/* connects, signs in and reads the server's lines until the connection ends */
+/* 连接服务器、登录，并读取服务器消息直到连接断开 */
 static void *network_thread(void *arg)
 {
     int gen = (int)(long)arg, fd, len = 0;
@@ -297,7 +296,7 @@ int ECSDK_Initialize(void)
     return 0;
 }
 
-/* reads <host> and <port> of the server from the configuration file */
+/* 从配置文件读取服务器的<host>和<port> */
 int SetServerEnvType(int envType, const char *serverFile)
 {
     char text[4096], *host, *port;
@@ -384,7 +383,7 @@ static void *callback_thread(void *arg)
     return NULL;
 }
 
-/* the server's phone call-back: answered at once, an error when a number is missing */
+/* 服务器的呼叫即回：立即回复，缺少号码时返回错误 */
 int MakeCallBack(unsigned int *matchKey, const char *caller, const char *called, const char *callerDisplay,
                  const char *calledDisplay)
 {
