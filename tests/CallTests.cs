@@ -84,7 +84,7 @@ namespace JalnoTra.Tests
             Assert.Equal("来自patient1的视频电话", text(form, "info_label"));
             Assert.True(fx.ui(() => find(form, "pictureBox2").Visible));
 
-            fx.ui(() => { raise(find(form, "pictureBox2"), "OnClick", EventArgs.Empty); return 0; });
+            fx.ui(() => raise(find(form, "pictureBox2"), "OnClick", EventArgs.Empty));
             SdkFixture.waitFor(() => text(form, "label2") == "通话时长: ");
             Assert.False(fx.ui(() => find(form, "pictureBox2").Visible));
             SdkFixture.waitFor(() => SdkFixture.sdkLog("patient1").Contains("onCallEvents event=3"));
@@ -96,7 +96,7 @@ namespace JalnoTra.Tests
             Assert.Contains("onCallEvents event=2 reason=175486", SdkFixture.sdkLog("patient2"));
             Assert.False(form.IsDisposed);
 
-            fx.ui(() => { raise(find(form, "pictureBox3"), "OnClick", EventArgs.Empty); return 0; });
+            fx.ui(() => raise(find(form, "pictureBox3"), "OnClick", EventArgs.Empty));
             Assert.True(form.IsDisposed);
             SdkFixture.waitFor(() => SdkFixture.sdkLog("patient1").Contains("onCallEvents event=4 reason=0"));
             SdkFixture.waitFor(() => CYDEVEXCall.instance.callingCallid == null);
@@ -114,7 +114,7 @@ namespace JalnoTra.Tests
             SdkFixture.waitFor(() => text(form, "label2") == "正在等待对方接听...");
             SdkFixture.waitForLine(patient, "[CYDEVEXCall onIncomingCallReceived]");
 
-            fx.ui(() => { raise(find(form, "pictureBox3"), "OnClick", EventArgs.Empty); return 0; });
+            fx.ui(() => raise(find(form, "pictureBox3"), "OnClick", EventArgs.Empty));
             SdkFixture.waitFor(() => SdkFixture.sdkLog("patient3").Contains("onCallEvents event=4 reason=0"));
             SdkFixture.waitFor(() => CYDEVEXCall.instance.callingCallid == null);
         }
@@ -186,17 +186,17 @@ namespace JalnoTra.Tests
             });
             try
             {
-                fx.ui(() => { raise(find(form, "remotevideo_panel"), "OnClick", EventArgs.Empty); return 0; });
+                fx.ui(() => raise(find(form, "remotevideo_panel"), "OnClick", EventArgs.Empty));
                 Assert.False(fx.ui(() => find(form, "panel3").Visible));
-                fx.ui(() => { raise(find(form, "remotevideo_panel"), "OnClick", EventArgs.Empty); return 0; });
+                fx.ui(() => raise(find(form, "remotevideo_panel"), "OnClick", EventArgs.Empty));
                 Assert.True(fx.ui(() => find(form, "panel3").Visible && find(form, "pictureBox2").Visible));
 
                 Color hover = Properties.Resources.refuse_p.GetPixel(0, 0);
                 Color normal = Properties.Resources.refuse.GetPixel(0, 0);
                 Control hangUp = fx.ui(() => find(form, "pictureBox3"));
-                fx.ui(() => { raise(hangUp, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0)); return 0; });
+                fx.ui(() => raise(hangUp, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0)));
                 Assert.Equal(hover, fx.ui(() => ((Bitmap)hangUp.BackgroundImage).GetPixel(0, 0)));
-                fx.ui(() => { raise(hangUp, "OnMouseLeave", EventArgs.Empty); return 0; });
+                fx.ui(() => raise(hangUp, "OnMouseLeave", EventArgs.Empty));
                 Assert.Equal(normal, fx.ui(() => ((Bitmap)hangUp.BackgroundImage).GetPixel(0, 0)));
 
                 Control video = fx.ui(() => find(form, "remotevideo_panel"));
@@ -220,7 +220,7 @@ namespace JalnoTra.Tests
             }
             finally
             {
-                fx.ui(() => { form.Dispose(); return 0; });
+                fx.ui(() => form.Dispose());
             }
         }
     }

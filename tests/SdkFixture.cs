@@ -114,6 +114,11 @@ namespace JalnoTra.Tests
             return (T)invoker.Invoke(func);
         }
 
+        public void ui(Action action)
+        {
+            invoker.Invoke(action);
+        }
+
         //像Main一样创建回调处理并交给CYDEVEXCall
         internal VideoCallListener listen(string called, string patientName)
         {
