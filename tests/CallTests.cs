@@ -29,6 +29,12 @@ namespace JalnoTra.Tests
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
         }
 
+        //在UI线程上点击窗口中的控件
+        private void click(Form form, string name)
+        {
+            fx.ui(() => raise(find(form, name), "OnClick", EventArgs.Empty));
+        }
+
         private string text(VideoDialogForm form, string name)
         {
             return fx.ui(() => find(form, name).Text);
@@ -84,7 +90,7 @@ namespace JalnoTra.Tests
             Assert.Equal("来自patient1的视频电话", text(form, "info_label"));
             Assert.True(fx.ui(() => find(form, "pictureBox2").Visible));
 
-            fx.ui(() => raise(find(form, "pictureBox2"), "OnClick", EventArgs.Empty));
+            click(form, "pictureBox2");
             SdkFixture.waitFor(() => text(form, "label2") == "通话时长: ");
             Assert.False(fx.ui(() => find(form, "pictureBox2").Visible));
             SdkFixture.waitFor(() => SdkFixture.sdkLog("patient1").Contains("onCallEvents event=3"));
@@ -96,7 +102,7 @@ namespace JalnoTra.Tests
             Assert.Contains("onCallEvents event=2 reason=175486", SdkFixture.sdkLog("patient2"));
             Assert.False(form.IsDisposed);
 
-            fx.ui(() => raise(find(form, "pictureBox3"), "OnClick", EventArgs.Empty));
+            click(form, "pictureBox3");
             Assert.True(form.IsDisposed);
             SdkFixture.waitFor(() => SdkFixture.sdkLog("patient1").Contains("onCallEvents event=4 reason=0"));
             SdkFixture.waitFor(() => CYDEVEXCall.instance.callingCallid == null);
@@ -114,7 +120,7 @@ namespace JalnoTra.Tests
             SdkFixture.waitFor(() => text(form, "label2") == "正在等待对方接听...");
             SdkFixture.waitForLine(patient, "[CYDEVEXCall onIncomingCallReceived]");
 
-            fx.ui(() => raise(find(form, "pictureBox3"), "OnClick", EventArgs.Empty));
+            click(form, "pictureBox3");
             SdkFixture.waitFor(() => SdkFixture.sdkLog("patient3").Contains("onCallEvents event=4 reason=0"));
             SdkFixture.waitFor(() => CYDEVEXCall.instance.callingCallid == null);
         }
@@ -186,9 +192,9 @@ namespace JalnoTra.Tests
             });
             try
             {
-                fx.ui(() => raise(find(form, "remotevideo_panel"), "OnClick", EventArgs.Empty));
+                click(form, "remotevideo_panel");
                 Assert.False(fx.ui(() => find(form, "panel3").Visible));
-                fx.ui(() => raise(find(form, "remotevideo_panel"), "OnClick", EventArgs.Empty));
+                click(form, "remotevideo_panel");
                 Assert.True(fx.ui(() => find(form, "panel3").Visible && find(form, "pictureBox2").Visible));
 
                 Color hover = Properties.Resources.refuse_p.GetPixel(0, 0);
