@@ -58,7 +58,6 @@ namespace JalnoTra.Tests
             Assert.Equal(0, CYDEVEXCall.instance.selectCamera(0, 1, 25));
             Assert.NotEqual(0, CYDEVEXCall.instance.selectCamera(0, 3, 25));
             Assert.Contains("SelectCamera 0 1280x720 fps=25", SdkFixture.sdkLog(SdkFixture.account));
-            CYDEVEXCall.instance.selectDefaultMinResolution();
         }
 
         [Fact]
