@@ -59,6 +59,7 @@ namespace JalnoTra
                 callid = CYDEVEXCall.instance.makeCall((ECCallType.VIDEO_CALL), called);
                 if (callid == null)
                 {
+                    Until.Contast.videoFormIsShow = false;
                     MessageBox.Show("呼叫失败，请稍后重试");
                     Until.Contast.STATUS = 1;
                     this.Dispose();                   

@@ -141,6 +141,7 @@ namespace JalnoTra.Tests
             listener.onConnected();
             SdkFixture.waitFor(() => fx.closeMessageBoxes());
             SdkFixture.waitFor(() => listener.videoForm != null && listener.videoForm.IsDisposed);
+            Assert.False(Until.Contast.videoFormIsShow);
         }
 
         [Fact]
