@@ -27,7 +27,7 @@ namespace JalnoTra.Until
         public static string CONSULT_ADVISE = "";
         public static string CONSULT_MEDICINE = "";
 
-        public static string URL_PATH = "http://www.consult-portal.example/app";
+        public static string URL_PATH = "https://www.consult-portal.example/app";
 
         public static string LOGIN = URL_PATH + "/apppc/openmeetingInfo.do";
         public static string ADVICE = URL_PATH + "/apppc/adviceEdit.do";
