@@ -142,7 +142,7 @@ namespace JalnoTra
                 {
                     System.IO.File.Copy(configFilePath, newFilePath);
                 }
-                NativeInterfaceMethods.SetServerEnvType(1, DefaultStringToUtf8Byte(newFilePath));
+                NativeInterfaceMethods.SetServerEnvType((int)ECEnvType.EnvType_Sandbox, DefaultStringToUtf8Byte(newFilePath));
 
                 string fn = newDir + "/sdklog.log";
                 NativeInterfaceMethods.SetTraceFlag(configInfo.logLevel, DefaultStringToUtf8Byte(fn));
@@ -190,7 +190,7 @@ namespace JalnoTra
         */
         public int releaseCall(string callid)
         {
-            return NativeVoipMethods.ReleaseCall(callid, 0);
+            return NativeVoipMethods.ReleaseCall(callid, (int)ERRS.ReasonNone);
         }
 
         /**
@@ -199,7 +199,7 @@ namespace JalnoTra
         */
         public int rejectCall(string callid)
         {
-            return NativeVoipMethods.ReleaseCall(callid, 175603);
+            return NativeVoipMethods.ReleaseCall(callid, (int)ERRS.ReasonDeclined);
         }
         
          /**
@@ -267,7 +267,7 @@ namespace JalnoTra
         //视频通话，选择摄像头
         public int selectCamera(int cameraIndex, int capabilityIndex, int fps)
         {
-            return NativeVoipMethods.SelectCamera(cameraIndex, capabilityIndex, fps, 0, false);
+            return NativeVoipMethods.SelectCamera(cameraIndex, capabilityIndex, fps, (int)ECROTATE.ROTATE_AUTO, false);
         }
 
         /**
@@ -313,7 +313,7 @@ namespace JalnoTra
                         }
                     }
 
-                    NativeVoipMethods.SelectCamera(info.index, (Int32)minIndex, minFps, 0, false);
+                    NativeVoipMethods.SelectCamera(info.index, (Int32)minIndex, minFps, (int)ECROTATE.ROTATE_AUTO, false);
                 }
             }
         }
@@ -362,7 +362,7 @@ namespace JalnoTra
 
             if (this.callingCallid != null)
             {
-                NativeVoipMethods.ReleaseCall(comingInfo.callid, 175486);
+                NativeVoipMethods.ReleaseCall(comingInfo.callid, (int)ERRS.ReasonBusy);
                 return;
             }
             Int32 callType = comingInfo.callType;
