@@ -49,7 +49,7 @@ namespace JalnoTra
             
             configInfo.readConfigFile();
             
-            NativeInterfaceMethods.ECSDK_Initialize();
+            initCYDEVEXRet = NativeInterfaceMethods.ECSDK_Initialize();
         }
         //Byte数组拷贝
         public static unsafe void Copy(Byte[] source, int sourceOffset, Byte[] target, int targetOffset, int count)
