@@ -247,6 +247,7 @@ namespace JalnoTra
         {
             CYDEVEXCall.instance.releaseCall(this.callid);
             Until.Contast.STATUS = 1;
+            timer.Dispose();
         }
 
         //鼠标左键按下时获取鼠标位置

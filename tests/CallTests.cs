@@ -105,6 +105,16 @@ namespace JalnoTra.Tests
             Assert.True(form.IsDisposed);
             SdkFixture.waitFor(() => SdkFixture.sdkLog("patient1").Contains("onCallEvents event=4 reason=0"));
             SdkFixture.waitFor(() => CYDEVEXCall.instance.callingCallid == null);
+
+            //通话中关闭窗口：通话释放，计时器停止
+            fx.startProgram(fx.port, "patient4", SdkFixture.account);
+            form = waitForVideoForm(listener);
+            click(form, "pictureBox2");
+            SdkFixture.waitFor(() => text(form, "label2") == "通话时长: ");
+            fx.ui(() => form.Close());
+            SdkFixture.waitFor(() => SdkFixture.sdkLog("patient4").Contains("onCallEvents event=4 reason=0"));
+            FieldInfo timer = typeof(VideoDialogForm).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.False(((System.Timers.Timer)timer.GetValue(form)).Enabled);
         }
 
         [Fact]
