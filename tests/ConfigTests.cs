@@ -33,6 +33,13 @@ namespace JalnoTra.Tests
             Assert.Equal("token1", info.appToken);
             Assert.Equal("bob,carol", info.contactsList);
             Assert.Equal(7, info.logLevel);
+
+            //读取出错后文件不再被占用，改正后可以再次读取
+            File.WriteAllText(file, "appKey\n");
+            Assert.Throws<IndexOutOfRangeException>(() => info.readConfigFile());
+            File.WriteAllText(file, "appKey=key2\n");
+            info.readConfigFile();
+            Assert.Equal("key2", info.appKey);
         }
 
         [Fact]
